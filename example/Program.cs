@@ -101,8 +101,8 @@ public static class Program
 		Button button = o.GetComponent<Button>();
 		if (button != null)
 			s.Append(indent + o.name + (button.interactable ? "" : " (locked)") + "\n");
-		else if (o.GetComponent<Text>() != null)
-			s.Append(indent + o.name + ": " + o.GetComponent<Text>().text + "\n");
+		else if (o.GetComponent<Text>() is Text text)
+			s.Append(indent + o.name + ": " + text.text + "\n");
 		else if (o.tag != "Untagged" && o.tag != "PlayerDog")
 			s.Append(indent + "trigger " + o.tag + "\n");
 		else if (Enumerable.Range(0, t.childCount).Any(i => t.GetChild(i).GetComponent<Button>() != null))
