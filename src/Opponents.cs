@@ -24,10 +24,10 @@ public class Opponents : MonoBehaviour
 		if (other.gameObject.transform.tag == "OppFinish")
 		{
 			Debug.Log ("Opponents Game Completed...");
-			if (!General.hasWon || !General_New.hasWon)
+			if (!General.hasWon && !General_New.hasWon)
 			{
-				// Slow motion for the 1 s Invoke before the failure dialog, which then restores
-				// time scale.
+				// Slow motion for the 1 s Invoke before the failure dialog, which then freezes
+				// time.
 				Time.timeScale = 0.25f;
 			Debug.Log ("Level Failed...");
 			Invoke("ShowFailure",1f);
@@ -44,7 +44,7 @@ public class Opponents : MonoBehaviour
 	void ShowFailure()
 	{
 		Debug.Log ("Failure Panel Shown...");
-		UIScript.instance.Dia_Failed ();
         Time.timeScale = 1;
+		UIScript.instance.Dia_Failed ();
 	}
 }

@@ -155,10 +155,10 @@ public class UIScript : MonoBehaviour
 	public void Btn_Resume ()
 	{
 		if(PlayerPrefs.GetInt("ToggleSounds")!=0) {AudioListener.volume=1; }
-		// Either preference turned on restores full volume after the pause mute.
-		if(PlayerPrefs.GetInt("Sounds")!=0)
+		// As in Start, a saved Sounds 0 wins over ToggleSounds.
+		if(PlayerPrefs.GetInt("Sounds")==0)
 		{
-			AudioListener.volume=1;
+			AudioListener.volume=0;
 		}
 		Time.timeScale=1;
 		dia_pause.SetActive(false);

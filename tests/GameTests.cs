@@ -256,7 +256,7 @@ public class RaceTests : Game
 		Assert.False(Shown("dia_failed"));
 		Do("wait 0.5");
 		Assert.True(Shown("dia_failed"));
-		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("no Finish is shown", Do("hit Finish"));
 		Assert.Equal(0, Saved("TotalScore"));
 	}

@@ -18,9 +18,10 @@ namespace UnityStandardAssets.Utility
 		// Use this for initialization
 		void Start () 
 		{
-			// Needs an object tagged PlayerDog in the scene; FindGameObjectWithTag returns null
-			// otherwise and .transform then throws.
-			target = GameObject.FindGameObjectWithTag("PlayerDog").transform;
+			// Follows the dog that the scene activated; with none tagged PlayerDog the target is kept.
+			GameObject dog = GameObject.FindGameObjectWithTag("PlayerDog");
+			if (dog)
+				target = dog.transform;
 		}
 		
 		void LateUpdate () 
