@@ -226,9 +226,9 @@ public class LevelSelection : MonoBehaviour
 		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
 		loading.SetActive(true);
 	}
-	public void LoadLevel( int a )
+	public void LoadLevel( int levelToLoad )
 	{
-		SceneManager.LoadScene(a);
+		SceneManager.LoadScene(levelToLoad);
 		loading.SetActive(true);
 	}
 	public void BckBtn()

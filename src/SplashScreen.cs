@@ -7,7 +7,7 @@ public class SplashScreen : MonoBehaviour
 	void Start()
 	{
 		Time.timeScale=1;
-		Invoke("Method",time);
+		Invoke("LoadNextScene",time);
 		// A missing key reads 0, so defaults are written only on the very first launch.
 		if(PlayerPrefs.GetInt("FirstTime")<1)
 		{
@@ -20,7 +20,7 @@ public class SplashScreen : MonoBehaviour
 		PlayerPrefs.SetInt("ToggleSounds",1);
 		PlayerPrefs.SetInt("Sounds",1);
 	}
-	void Method()
+	void LoadNextScene()
 	{
 		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex +1);
 	}
