@@ -20,8 +20,7 @@ public class MyMainMenu : MonoBehaviour
 		{
 			AudioListener.volume=0;
 		}
-		// -1 is Unity's SleepTimeout.NeverSleep, keeping the screen awake.
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		if(PlayerPrefs.GetInt("ShowAds")==0)
 		{
 			AdmobAds.Ads.ShowTopSmartBanner();

@@ -168,6 +168,11 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) => Engine.Key == key;
