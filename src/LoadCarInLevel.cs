@@ -6,7 +6,6 @@ public class LoadCarInLevel : MonoBehaviour
 	void Awake ()
 	{
 		// The index must be within cars; a value left at 0 by default selects the first car.
-		int num = PlayerPrefs.GetInt ("SelectedCar");
-		cars[num].SetActive(true);
+		cars[PlayerPrefs.GetInt ("SelectedCar")].SetActive(true);
 	}
 }
