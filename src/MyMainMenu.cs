@@ -65,7 +65,7 @@ public class MyMainMenu : MonoBehaviour
 	}
 	public void Play()
 	{
-			// Expects the mode selection scene directly after the main menu in build order.
+			// Expects the dog selection scene directly after the main menu in build order.
 			LoadTheLevel( SceneManager.GetActiveScene().buildIndex + 1);
 	}
 	public void More()
