@@ -92,8 +92,8 @@ public class UIScript : MonoBehaviour
 	public void Dia_Success ()
 	{
 		AudioListener.volume=0;
-		// Unlock progress is buildIndex minus 6, so scenes 7 and 8 unlock nothing and scene 9
-		// unlocks 3, which is also the cap.
+		// Unlock progress is buildIndex minus 6, so winning scene 7, 8 or 9 unlocks the next
+		// round's button; 3, the last button, is also the cap.
 		if(PlayerPrefs.GetInt("LockLevels")<SceneManager.GetActiveScene().buildIndex-6)
 		{
 			PlayerPrefs.SetInt("LockLevels",SceneManager.GetActiveScene().buildIndex-6);
@@ -192,7 +192,7 @@ public class UIScript : MonoBehaviour
 		LoadTheLevel(3);
 	}
 
-	#region IEnumertators
+	#region IEnumerators
 	
 	public void LoadTheLevel( int levelToLoad )
 	{
